@@ -350,15 +350,15 @@ public class GUI_Controller : MonoBehaviour
                 }
 
             }
-            // This block has no one-shot guard and repeats on every OnGUI call while the mission
-            // is failed. adstatus limits the joystick and hint pick to the first pass.
+            // This block repeats on every OnGUI call while the mission is failed. adstatus limits
+            // the reward video, the joystick and the hint pick to the first pass.
             if (missionfailed)
             {
                 gameover = true;
-                VideoAds.instance.ShowRewardBasedVideo();
 
                 if (adstatus)
                 {
+                    VideoAds.instance.ShowRewardBasedVideo();
                     joystick.SetActive(false);
                     hintno = UnityEngine.Random.Range(1, 7);
                     adstatus = false;

@@ -191,12 +191,12 @@ public class GameController : MonoBehaviour
             spawnThisEnemyPack = enemyPackToInstantiate01;
         }
         spawnEnemies(spawnThisEnemyPack);
-        // Levels 1 to 11 use index currentLevel - 1, and level 12 onward starts again at index 1,
-        // so at least 11 positions are needed. A currentLevel below 1 gives a negative index and
-        // throws.
+        // Levels 1 to 11 use index currentLevel - 1, and level 12 onward starts again at index 1
+        // and wraps at the array's end, so at least 11 positions are needed. A currentLevel below
+        // 1 gives a negative index and throws.
         if (PlayerPrefs.GetInt("currentLevel") - 1 > 10)
         {
-            player.transform.position = playerPosition[PlayerPrefs.GetInt("currentLevel") - 11].transform.position;
+            player.transform.position = playerPosition[(PlayerPrefs.GetInt("currentLevel") - 11) % playerPosition.Length].transform.position;
         }
         else
         {
@@ -217,8 +217,8 @@ public class GameController : MonoBehaviour
     }
     void Update()
     {
-        // Any deactivation of the minimap is undone on the next Update.
-        if (!minimap.gameObject.activeInHierarchy)
+        // Unless setting 2 hides it, any deactivation of the minimap is undone on the next Update.
+        if (PlayerPrefs.GetInt("minimap") != 2 && !minimap.gameObject.activeInHierarchy)
         {
             minimap.gameObject.SetActive(true);
             Debug.Log("actieve");

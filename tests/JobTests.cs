@@ -119,8 +119,9 @@ public class JobTests
         PlayerPrefs.SetInt("Quality", 1);
         PlayerPrefs.SetInt("gun5Unlock", 1);
         GameController game = null;
-        Assert.Contains("actieve", Output(() => game = Level(1, 1)));
-        Assert.True(game.bgmusic.activeSelf && game.bgmusic2.activeSelf && game.minimap.activeSelf);
+        Assert.DoesNotContain("actieve", Output(() => game = Level(1, 1)));
+        Assert.True(game.bgmusic.activeSelf && game.bgmusic2.activeSelf);
+        Assert.False(game.minimap.activeSelf);
         Assert.Equal(0.6f, game.mainlight.intensity);
         Assert.Equal(LightShadows.Soft, game.mainlight.shadows);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
@@ -136,6 +137,7 @@ public class JobTests
 
         PlayerPrefs.DeleteAll();
         Assert.DoesNotContain("actieve", Output(() => game = Level(1, 1)));
+        Assert.True(game.minimap.activeSelf);
         Assert.False(game.bgmusic.activeSelf || game.bgmusic2.activeSelf);
         Assert.Equal(0.1f, game.mainlight.intensity);
         Assert.Equal(LightShadows.None, game.mainlight.shadows);
@@ -162,6 +164,9 @@ public class JobTests
         Assert.Equal(11, Count("Respawn"));
         Run(20);
         Assert.Equal(0, Count("Respawn"));
+
+        game = Level(1, 22);
+        Assert.Equal(game.playerPosition[0].transform.position, game.player.transform.position);
     }
 
     [Fact]
@@ -280,7 +285,7 @@ public class JobTests
         Assert.Equal(1f, Time.timeScale);
 
         GUI_Controller.resume = false;
-        Run(2);
+        Assert.Single(Output(() => Run(2)).Split('\n'), line => line.Contains("rewarded video"));
         Assert.True(gui.gameOverPanel.activeSelf && gui.failureBtns.activeSelf);
         Assert.False(gui.successBtns.activeSelf || gui.pausePanel.activeSelf);
         Assert.Same(gui.failure, gui.missionStatus.sprite);
