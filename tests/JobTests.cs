@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, through the example's scenes on the Unity stand-in.
+/// One test for each job the scripts do, through the example's scenes on the Unity stand-in.
 /// </summary>
 public class JobTests
 {
