@@ -426,16 +426,14 @@ public class GUI_Controller : MonoBehaviour
     {
         gamestart = true;
         Time.timeScale = 1;
-        Radar playerRadarScriptradar = playerRadarScript.GetComponent<Radar>();
-        playerRadarScriptradar.DestroypreviousRadarPrefabs();
+        playerRadarScript.GetComponent<Radar>().DestroypreviousRadarPrefabs();
         SceneManager.LoadScene("Menu");
     }
     public void NextLevel()
     {
         gamestart = true;
         Time.timeScale = 1;
-        Radar playerRadarScriptradar = playerRadarScript.GetComponent<Radar>();
-        playerRadarScriptradar.DestroypreviousRadarPrefabs();
+        playerRadarScript.GetComponent<Radar>().DestroypreviousRadarPrefabs();
         // LoadScene finishes on a later frame, so the flag written after it is in place before the
         // menu scene starts.
         SceneManager.LoadScene("Menu");
@@ -448,8 +446,7 @@ public class GUI_Controller : MonoBehaviour
     public void LoadLevel()
     {
         string levelName = "GamePlay1";
-        int campaign = MenuController1.campaignNum;
-        switch (campaign)
+        switch (MenuController1.campaignNum)
         {
             case 1:
                 levelName = "GamePlay1";
